@@ -27,7 +27,7 @@ namespace EasyFeedback.APIs
         public int idShort;
         public string idAttachmentCover;
         public bool manualCoverAttachment;
-        public CardLabel[] labels;
+        public Label[] labels;
         public string name;
         public int pos;
         public string shortUrl;

@@ -1,0 +1,9 @@
+using System;
+
+namespace EasyFeedback.APIs
+{
+    [Serializable]
+    public class Descdata
+    {
+    }
+}

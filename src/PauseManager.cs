@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class PauseManager : MonoBehaviour
+{
+    // Cleared while a canvas group fades.
+    public static bool canPause = true;
+}
