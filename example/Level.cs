@@ -62,6 +62,7 @@ public class Level
         paintUI.colorsDontChange = gauges.Select(g => g.transform.parent.GetComponent<RectTransform>()).ToArray();
         paintUI.colors = paintUI.colorsDontChange.ToArray();
         paintUI.roots = Enumerable.Range(0, 3).Select(i => Ui("Root" + i, canvas).GetComponent<RectTransform>()).ToArray();
+        paintUI.numberOfColors = 1; // only red is owned at the start
         paintUI.yCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.5f, 1), new Keyframe(1, 0));
         for (int i = 0; i < 3; i++)
             paintUI.roots[i].position = paintUI.colorsDontChange[i].position = new Vector3(100 + 150 * i, 100, 0);

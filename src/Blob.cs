@@ -52,6 +52,7 @@ public class Blob : MonoBehaviour
         // Starts at 1 whatever the material currently holds, so each fade runs from the end colour
         // back down.
         float transitionValue = 1f;
+        thisMat.SetFloat(transition, transitionValue);
         // The loop ends only once the material's transition value reaches 0; the value drops by 2
         // per second, so a fade takes about half a second.
         while (thisMat.GetFloat(transition) > 0f)

@@ -42,7 +42,7 @@ public class DialogueUI : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        
+        SetUpTextForDisplay();
     }
 
     // Update is called once per frame

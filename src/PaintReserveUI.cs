@@ -66,8 +66,8 @@ public class PaintReserveUI : MonoBehaviour
 
     public void calcFill()
     {
-        // Maps 0–100 to 0–1; e.g. 40 gives 0.4.
-        centerFill = paintAmount / 100;
+        // Maps the stored 0–100 to 0–1; e.g. 40 gives 0.4.
+        centerFill = _paintAmount / 100;
 
     }
 
@@ -103,7 +103,7 @@ public class PaintReserveUI : MonoBehaviour
     {
         get
         {
-            return _paintAmount;
+            return _paintAmount * size;
         }
         set
         {

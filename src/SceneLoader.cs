@@ -1,4 +1,6 @@
+using System.Collections;
 using UnityEngine;
+using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
 public class SceneLoader : MonoBehaviour
@@ -8,9 +10,17 @@ public class SceneLoader : MonoBehaviour
     public string sceneToLoad;
     
     /// <summary>
-    /// Does nothing at present. The fade and the scene name are set but not used.
+    /// Fades fadeToWhite's image in, then loads the scene once the fade's second has passed.
     /// </summary>
     public void Load()
     {
+        fadeToWhite.FadeInImg(fadeToWhite.GetComponent<Image>());
+        StartCoroutine(LoadAfterFade());
+    }
+
+    IEnumerator LoadAfterFade()
+    {
+        yield return new WaitForSeconds(1);
+        SceneManager.LoadScene(sceneToLoad);
     }
 }

@@ -31,7 +31,7 @@ public class ShaderDrawMethod
 
     public ShaderDrawMethod(Camera _camera)
     {
-        if(Mat == null)
+        if(mat == null)
         {
             Mat = new Material(Shader.Find("Unlit/PinUpByUv"));
 
