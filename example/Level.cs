@@ -29,6 +29,7 @@ public class Level
     public Level()
     {
         Host.Reset();
+        ReticleManager._followMouse = false; // as at a fresh start
         Solid("Floor", new Vector3(0, -0.5f, 0), new Vector3(40, 1, 40));
 
         // Game manager: colours, reticle, level positions.
