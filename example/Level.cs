@@ -200,7 +200,7 @@ public class Level
     }
 
     /// <summary>A fillable quad facing the player, with its collider and stored texture.</summary>
-    static PaintableObject Paintable(string name, Vector3 position, Vector3 scale)
+    public static PaintableObject Paintable(string name, Vector3 position, Vector3 scale)
     {
         GameObject go = Place(new GameObject(name, typeof(MeshFilter), typeof(MeshRenderer), typeof(BoxCollider)), position);
         go.layer = PaintLayer;
