@@ -179,7 +179,6 @@ namespace UnityEngine
         internal static double now;
         public static float deltaTime = 1f / 60;
         public static int frameCount;
-        public static float time => (float)now;
     }
 
     public enum KeyCode

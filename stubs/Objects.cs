@@ -39,7 +39,6 @@ namespace UnityEngine
         }
 
         internal Object ShallowCopy() => (Object)MemberwiseClone();
-        public override string ToString() => name;
     }
 
     public class GameObject : Object
@@ -50,9 +49,6 @@ namespace UnityEngine
         public int layer;
         public bool activeSelf { get; private set; } = true;
         public bool activeInHierarchy => activeSelf && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
-        public GameObject gameObject => this;
-
-        public GameObject() : this("New Game Object") { }
 
         /// <summary>With RectTransform among the types, it stands in for the Transform.</summary>
         public GameObject(string name, params Type[] types)
@@ -219,7 +215,6 @@ namespace UnityEngine
         public void Translate(Vector3 translation) => position += rotation * translation;
         public void LookAt(Transform target) => rotation = Quaternion.LookRotation(target.position - position, Vector3.up);
 
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
         internal IEnumerable<Transform> AllBelow() => new[] { this }.Concat(children.SelectMany(c => c.AllBelow()));

@@ -56,23 +56,19 @@ namespace UnityEngine
     {
         readonly MaterialPropertyBlock properties = new MaterialPropertyBlock();
         readonly HashSet<string> keywords = new HashSet<string>();
-        public Shader shader;
 
         Material() { }
-        public Material(Shader shader) { this.shader = shader; name = shader?.name; }
+        public Material(Shader shader) { name = shader?.name; }
 
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
         public void SetFloat(string name, float value) => properties.SetFloat(name, value);
         public float GetFloat(string name) => properties.GetFloat(name);
         public void SetVector(string name, Vector4 value) => properties.SetVector(name, value);
-        public Vector4 GetVector(string name) => properties.GetVector(name);
         public void SetColor(string name, Color value) => properties.SetColor(name, value);
         public Color GetColor(string name) => properties.GetColor(name);
         public void SetTexture(string name, Texture value) => properties.SetTexture(name, value);
-        public Texture GetTexture(string name) => properties.GetTexture(name);
         public void EnableKeyword(string keyword) => keywords.Add(keyword);
         public void DisableKeyword(string keyword) => keywords.Remove(keyword);
-        public bool IsKeywordEnabled(string keyword) => keywords.Contains(keyword);
     }
 
     public class Shader : Object
@@ -80,7 +76,6 @@ namespace UnityEngine
         static readonly MaterialPropertyBlock globals = new MaterialPropertyBlock();
         public static Shader Find(string name) => new Shader { name = name };
         public static void SetGlobalFloat(string name, float value) => globals.SetFloat(name, value);
-        public static float GetGlobalFloat(string name) => globals.GetFloat(name);
         public static void SetGlobalColor(string name, Color value) => globals.SetColor(name, value);
         public static Color GetGlobalColor(string name) => globals.GetColor(name);
     }

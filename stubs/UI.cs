@@ -23,10 +23,7 @@ namespace UnityEngine.UI
         public Sprite sprite;
     }
 
-    public class RawImage : Graphic
-    {
-        public Texture texture;
-    }
+    public class RawImage : Graphic { }
 }
 
 namespace UnityEngine.Events

@@ -115,40 +115,44 @@ public class ComponentTests
         Assert.Null(sign.playerCam);
     }
 
+    /// <summary>A sign with a dialogue, in front of the player.</summary>
+    static DialogueUI Dialogue(string text)
+    {
+        FacePlayer sign = Trigger<FacePlayer>(new Vector3(0, 1, 3));
+        DialogueUI dialogue = sign.dialogueElement = sign.gameObject.AddComponent<DialogueUI>();
+        dialogue.textField = Make<TMPro.TextMeshProUGUI>();
+        dialogue.isOn = true;
+        dialogue.targetDialogue = text;
+        dialogue.characterRate = 0.05f;
+        return dialogue;
+    }
+
     [Fact]
     public void DialogueTypesItsTextWordByWordWhileThePlayerIsInside()
     {
         Level level = new Level();
-        FacePlayer sign = Trigger<FacePlayer>(new Vector3(0, 1, 3));
-        sign.dialogueElement = sign.gameObject.AddComponent<DialogueUI>();
-        sign.dialogueElement.textField = Make<TMPro.TextMeshProUGUI>();
-        sign.dialogueElement.isOn = true;
-        sign.dialogueElement.targetDialogue = "hi there";
-        sign.dialogueElement.characterRate = 0.05f;
+        DialogueUI dialogue = Dialogue("hi there");
         level.Play("");
-        Assert.Equal(new[] { "hi ", "there" }, sign.dialogueElement.words);
+        Assert.Equal(new[] { "hi ", "there" }, dialogue.words);
 
         level.Play("at 0 0 2.2");
-        Assert.Equal("h", sign.dialogueElement.textField.text);
+        Assert.Equal("h", dialogue.textField.text);
         level.Play("x60");
-        Assert.Equal("hi there", sign.dialogueElement.textField.text);
+        Assert.Equal("hi there", dialogue.textField.text);
 
         level.Play("at 0 0 0");
-        Assert.Equal("", sign.dialogueElement.textField.text);
+        Assert.Equal("", dialogue.textField.text);
     }
 
     [Fact]
     public void AnEmptyDialogueTypesNothing()
     {
         Level level = new Level();
-        FacePlayer sign = Trigger<FacePlayer>(new Vector3(0, 1, 3));
-        sign.dialogueElement = sign.gameObject.AddComponent<DialogueUI>();
-        sign.dialogueElement.textField = Make<TMPro.TextMeshProUGUI>();
-        sign.dialogueElement.isOn = true;
+        DialogueUI dialogue = Dialogue("");
         level.Play("at 0 0 2.2");
         level.Play("x60");
-        Assert.Empty(sign.dialogueElement.words);
-        Assert.Equal("", sign.dialogueElement.textField.text);
+        Assert.Empty(dialogue.words);
+        Assert.Equal("", dialogue.textField.text);
     }
 
     [Fact]
