@@ -223,6 +223,7 @@ public class PaintTests
         UnityEngine.Object.Destroy(panel.gameObject);
         Host.Step();
         Assert.Empty(Directory.GetFiles(Application.persistentDataPath));
+        Directory.Delete(Application.persistentDataPath);
     }
 
     [Fact]
