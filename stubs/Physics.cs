@@ -74,7 +74,7 @@ namespace UnityEngine
         public const int DefaultRaycastLayers = ~(1 << 2);
         static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-        internal static IEnumerable<Collider> Colliders(int layerMask) =>
+        internal static List<Collider> Colliders(int layerMask) =>
             Host.components.OfType<Collider>().Where(c => c.Active && (layerMask & (1 << c.gameObject.layer)) != 0).ToList();
 
         internal static bool Overlap(Vector3 minA, Vector3 maxA, Vector3 minB, Vector3 maxB) =>
@@ -130,13 +130,14 @@ namespace UnityEngine
             foreach (Rigidbody body in Host.components.OfType<Rigidbody>().Where(b => b.gameObject.activeInHierarchy).ToList())
                 body.transform.position += body.velocity * Time.deltaTime;
 
-            List<Collider> all = Colliders(~0).ToList();
+            List<Collider> all = Colliders(~0);
+            var boxes = all.Select(c => (min: c.Min, max: c.Max)).ToList();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider a = all[i], b = all[j];
-                    if ((a.isTrigger || b.isTrigger) && (HasBody(a) || HasBody(b)) && Overlap(a.Min, a.Max, b.Min, b.Max))
+                    if ((a.isTrigger || b.isTrigger) && (HasBody(a) || HasBody(b)) && Overlap(boxes[i].min, boxes[i].max, boxes[j].min, boxes[j].max))
                         now.Add((a, b));
                 }
             foreach (var pair in now.Where(p => !touching.Contains(p))) Report(pair, "OnTriggerEnter");
