@@ -75,12 +75,10 @@ public class PaintTests
     [Fact]
     public void ReticleBeforeStartIsTheScreenCentreWithAWarning()
     {
-        TextWriter console = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try { Assert.Equal(new Vector2(0.5f, 0.5f), ReticleManager.GetRectScreenPos(new Vector2(800, 600))); }
-        finally { Console.SetOut(console); }
-        Assert.Contains("Reticle is missing", log.ToString());
+        Vector2 position = default;
+        string log = PlayerTests.Logged(() => position = ReticleManager.GetRectScreenPos(new Vector2(800, 600)));
+        Assert.Equal(new Vector2(0.5f, 0.5f), position);
+        Assert.Contains("Reticle is missing", log);
     }
 
     [Fact]

@@ -9,16 +9,18 @@ public class PlayerTests
 {
     readonly Level level = new Level();
 
-    /// <summary>Runs the lines and gives back what the scripts logged.</summary>
-    static string Logged(Level level, params string[] lines)
+    /// <summary>Runs the action and gives back what the scripts logged meanwhile.</summary>
+    internal static string Logged(Action run)
     {
         TextWriter console = Console.Out;
         var log = new StringWriter();
         Console.SetOut(log);
-        try { foreach (string line in lines) level.Play(line); }
+        try { run(); }
         finally { Console.SetOut(console); }
         return log.ToString();
     }
+
+    static string Logged(Level level, params string[] lines) => Logged(() => Array.ForEach(lines, level.Play));
 
     void TakeBrush() => level.Play("Mouse0 " + level.Look(level.brush.transform));
 
