@@ -22,6 +22,7 @@ public class Level
     public PaintableObject wall, portalFrame;
     public Portals portal;
     public PaintSource redSource;
+    public TriggerVolume finitePaintTrigger;
     public GameObject brush, greenPickup, bluePickup, redUpgrade;
     public Transform[] levelPositions;
 
@@ -108,7 +109,8 @@ public class Level
         player.particleMat = new Material(Shader.Find("Particles/Standard Unlit"));
         player.redMinMax = player.greenMinMax = player.blueMinMax = new Vector2(0, 100);
 
-        // In the room: the wall, the pickups, a limited red source, a portal and the fall trigger.
+        // In the room: the wall, the pickups, a limited red source, a portal, the trigger that makes
+        // paint finite and the fall trigger.
         wall = Paintable("Wall", new Vector3(0, 1.6f, 6), new Vector3(2, 1, 1));
         brush = Solid("Brush", new Vector3(-2, 1.2f, 4), new Vector3(0.3f, 0.3f, 0.3f), "Brush");
         greenPickup = Solid("GreenPaint", new Vector3(2, 1.6f, 4), new Vector3(0.4f, 0.4f, 0.4f), "Green");
@@ -128,6 +130,10 @@ public class Level
         portalFrame.OnFilledInRed.AddListener(portal.ActivatePortal);
         portalFrame.OnFilledInGreen.AddListener(portal.ActivatePortal);
         portalFrame.OnFilledInBlue.AddListener(portal.ActivatePortal);
+        finitePaintTrigger = Solid("FinitePaintTrigger", new Vector3(0, 0.5f, -3), new Vector3(2, 1, 2)).AddComponent<TriggerVolume>();
+        finitePaintTrigger.GetComponent<BoxCollider>().isTrigger = true;
+        finitePaintTrigger.triggerTag = "Player";
+        finitePaintTrigger.enterTriggerEvent.AddListener(player.OffInfinite);
         GameObject fall = Solid("FallTrigger", new Vector3(0, -10, 0), new Vector3(100, 1, 100));
         fall.GetComponent<BoxCollider>().isTrigger = true;
         fall.AddComponent<SendBackPlayer>();
@@ -167,7 +173,15 @@ public class Level
         return $"frame {Time.frameCount} | brush {player.painterScript.brushColor} | hasBrush {player.hasBrush} | " +
             $"gauge {colorManager.equiptReserve.color} fill {colorManager.equiptReserve.centerFill:F2} | " +
             $"wall red {covered.x:F2} green {covered.y:F2} blue {covered.z:F2} filled {(wall.isFilledIn ? wall.fillColor.ToString() : "no")} | " +
-            $"at {player.transform.position}";
+            $"at {player.transform.position} | inventory {(inventory.inventoryOpen ? "open, selected " + SelectedItem() : "closed")}";
+    }
+
+    /// <summary>The held item in the element the selector is on, wrapped as InventoryUI places it.</summary>
+    string SelectedItem()
+    {
+        int element = (int)Mathf.Repeat(inventory.selectedElement, inventory.itemUIElements.Count);
+        Image icon = inventory.itemUIElements[element].GetComponent<ItemUI>().itemImage;
+        return icon.enabled ? icon.sprite.name : "nothing";
     }
 
     /// <summary>The "look YAW PITCH" that points the player's camera at the target.</summary>

@@ -9,7 +9,7 @@ static class Program
     {
         Level level = new Level();
         foreach (Component target in new Component[] { level.brush.transform, level.greenPickup.transform, level.bluePickup.transform,
-            level.redUpgrade.transform, level.redSource, level.wall, level.portalFrame, level.portal })
+            level.redUpgrade.transform, level.redSource, level.wall, level.portalFrame, level.portal, level.finitePaintTrigger })
             Console.WriteLine($"{target.name}: {level.Look(target)} at {target.transform.position}");
         Console.WriteLine(level.Status());
         string line;
