@@ -22,8 +22,15 @@ namespace UnityEngine
         public Rigidbody attachedRigidbody => gameObject.GetComponentInParent<Rigidbody>();
         internal abstract Vector3 HalfSize { get; }
         internal abstract Vector3 LocalCenter { get; }
-        internal Vector3 Min => transform.TransformPoint(LocalCenter) - HalfSize;
-        internal Vector3 Max => transform.TransformPoint(LocalCenter) + HalfSize;
+        /// <summary>The collider's box in the world.</summary>
+        internal (Vector3 min, Vector3 max) Box
+        {
+            get
+            {
+                Vector3 centre = transform.TransformPoint(LocalCenter), half = HalfSize;
+                return (centre - half, centre + half);
+            }
+        }
         internal bool Active => !destroyed && enabled && gameObject.activeInHierarchy;
         protected Vector3 Scaled(Vector3 size)
         {
@@ -53,8 +60,9 @@ namespace UnityEngine
         {
             get
             {
-                Vector3 min = Min - new Vector3(0, 0.1f, 0), max = new Vector3(Max.x, Min.y, Max.z);
-                return Physics.Colliders(~0).Any(c => c != this && !c.isTrigger && Physics.Overlap(min, max, c.Min, c.Max));
+                var (min, max) = Box;
+                var below = (min - new Vector3(0, 0.1f, 0), new Vector3(max.x, min.y, max.z));
+                return Physics.Colliders(~0).Any(c => c != this && !c.isTrigger && Physics.Overlap(below, c.Box));
             }
         }
     }
@@ -77,8 +85,8 @@ namespace UnityEngine
         internal static List<Collider> Colliders(int layerMask) =>
             Host.components.OfType<Collider>().Where(c => c.Active && (layerMask & (1 << c.gameObject.layer)) != 0).ToList();
 
-        internal static bool Overlap(Vector3 minA, Vector3 maxA, Vector3 minB, Vector3 maxB) =>
-            minA.x < maxB.x && maxA.x > minB.x && minA.y < maxB.y && maxA.y > minB.y && minA.z < maxB.z && maxA.z > minB.z;
+        internal static bool Overlap((Vector3 min, Vector3 max) a, (Vector3 min, Vector3 max) b) =>
+            a.min.x < b.max.x && a.max.x > b.min.x && a.min.y < b.max.y && a.max.y > b.min.y && a.min.z < b.max.z && a.max.z > b.min.z;
 
         public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask) =>
             Cast(ray.origin, 0, ray.direction, out hit, maxDistance, layerMask);
@@ -87,7 +95,11 @@ namespace UnityEngine
             Cast(origin, radius, direction, out hit, maxDistance, layerMask);
 
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask) =>
-            Colliders(layerMask).Where(c => (Vector3.Max(c.Min, Vector3.Min(c.Max, position)) - position).sqrMagnitude <= radius * radius).ToArray();
+            Colliders(layerMask).Where(c =>
+            {
+                var (min, max) = c.Box;
+                return (Vector3.Max(min, Vector3.Min(max, position)) - position).sqrMagnitude <= radius * radius;
+            }).ToArray();
 
         /// <summary>
         /// The nearest box that a sphere of the radius meets along the ray; a cast that starts inside a
@@ -100,7 +112,9 @@ namespace UnityEngine
             Vector3 grow = Vector3.one * radius;
             foreach (Collider c in Colliders(layerMask))
             {
-                Vector3 min = c.Min - grow, max = c.Max + grow;
+                var (min, max) = c.Box;
+                min -= grow;
+                max += grow;
                 float near = float.NegativeInfinity, far = float.PositiveInfinity;
                 Vector3 normal = Vector3.zero;
                 bool missed = false;
@@ -131,13 +145,13 @@ namespace UnityEngine
                 body.transform.position += body.velocity * Time.deltaTime;
 
             List<Collider> all = Colliders(~0);
-            var boxes = all.Select(c => (min: c.Min, max: c.Max)).ToList();
+            var boxes = all.Select(c => c.Box).ToList();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider a = all[i], b = all[j];
-                    if ((a.isTrigger || b.isTrigger) && (HasBody(a) || HasBody(b)) && Overlap(boxes[i].min, boxes[i].max, boxes[j].min, boxes[j].max))
+                    if ((a.isTrigger || b.isTrigger) && (HasBody(a) || HasBody(b)) && Overlap(boxes[i], boxes[j]))
                         now.Add((a, b));
                 }
             foreach (var pair in now.Where(p => !touching.Contains(p))) Report(pair, "OnTriggerEnter");
