@@ -116,6 +116,8 @@ public class DialogueUI : MonoBehaviour
 
     void Active()
     {
+        if (textCorout != null)
+            StopCoroutine(textCorout);
         textCorout = AddDialogueToTextField();
 
         StartCoroutine(textCorout);
@@ -125,9 +127,9 @@ public class DialogueUI : MonoBehaviour
     {
         textField.text = string.Empty;
 
-        // Throws if this runs before Active has ever started the coroutine, because textCorout is
-        // still null.
-        StopCoroutine(textCorout);
+        // textCorout is still null if Active has never started the coroutine.
+        if (textCorout != null)
+            StopCoroutine(textCorout);
     }
 
     public void ChangeOn(bool target)

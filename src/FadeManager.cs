@@ -81,16 +81,15 @@ public class FadeManager : MonoBehaviour {
         PauseManager.canPause = false;
         float timeElapsed = 0;
         float amount = 1;
-        // amount falls 0.5 per second over one second, ending near 0.5, so SmoothStep leaves alpha
-        // near 0.5 before the object is deactivated.
+        // amount falls 1 per second over one second, so SmoothStep brings alpha near 0 before the
+        // object is deactivated.
         while (timeElapsed < 1)
         {
             cg.alpha = Mathf.SmoothStep(0, 1, amount);
-            amount -= Time.deltaTime/2;
+            amount -= Time.deltaTime;
             timeElapsed += Time.deltaTime;
             yield return null;
         }
-        // Deactivation hides the group even though alpha never reached 0.
         cg.transform.gameObject.SetActive(false);
         PauseManager.canPause = true;
     }

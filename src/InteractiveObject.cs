@@ -16,6 +16,7 @@ public class InteractiveObject : MonoBehaviour
         }
         set
         {
+            bool wasFull = _redValue == 100;
             _redValue = value;
 
             // Clamping first means any overfill lands on exactly 100, so the equality check can
@@ -31,7 +32,7 @@ public class InteractiveObject : MonoBehaviour
                     {                        
                         Activate();
                     }
-                    else if (activated)
+                    else if (activated && wasFull)
                     {
                         Deactivate();
                     }
@@ -50,6 +51,7 @@ public class InteractiveObject : MonoBehaviour
         }
         set
         {
+            bool wasFull = _greenValue == 100;
             _greenValue = value;
 
             _greenValue = Mathf.Clamp(_greenValue, 0f, 100f);
@@ -61,7 +63,7 @@ public class InteractiveObject : MonoBehaviour
                     {
                         Activate();
                     }
-                    else if(activated)
+                    else if(activated && wasFull)
                     {
                         Deactivate();
                     }
@@ -80,6 +82,7 @@ public class InteractiveObject : MonoBehaviour
         }
         set
         {
+            bool wasFull = _blueValue == 100;
             _blueValue = value;
 
             _blueValue = Mathf.Clamp(_blueValue, 0f, 100f);
@@ -91,7 +94,7 @@ public class InteractiveObject : MonoBehaviour
                     {
                         Activate();
                     }
-                    else if(activated)
+                    else if(activated && wasFull)
                     {
                         Deactivate();
                     }
@@ -166,9 +169,10 @@ public class InteractiveObject : MonoBehaviour
         {
             foreach(Transform transform in connectedObjects)
             {
-                // Every connected object needs an InteractiveObject component. Links that form a
-                // cycle recurse without end, because nothing checks activated first.
-                transform.GetComponent<InteractiveObject>().Activate();
+                // Every connected object needs an InteractiveObject component. One that is already
+                // activated is skipped, so links that form a cycle end.
+                if (!transform.GetComponent<InteractiveObject>().activated)
+                    transform.GetComponent<InteractiveObject>().Activate();
             }
         }
     }
@@ -181,8 +185,9 @@ public class InteractiveObject : MonoBehaviour
         {
             foreach (Transform transform in connectedObjects)
             {
-                // Deactivation cascades through the links with no guard against cycles.
-                transform.GetComponent<InteractiveObject>().Deactivate();
+                // Deactivation cascades through the links that are still activated.
+                if (transform.GetComponent<InteractiveObject>().activated)
+                    transform.GetComponent<InteractiveObject>().Deactivate();
             }
         }
     }

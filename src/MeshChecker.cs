@@ -19,6 +19,7 @@ public class MeshChecker : MonoBehaviour
         meshFilter = this.GetComponent<MeshFilter>();
         mesh = meshFilter.sharedMesh;
 
+        triangles.Clear();
         for (int i = 0; i < mesh.triangles.Length; i += 3)
         {
             triangles.Add(new int[]{

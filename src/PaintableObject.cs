@@ -48,9 +48,11 @@ public class PaintableObject : MonoBehaviour
     public UnityEngine.Events.UnityEvent OnFilledInRed;
     public UnityEngine.Events.UnityEvent OnFilledInGreen;
     public UnityEngine.Events.UnityEvent OnFilledInBlue;
+    public UnityEngine.Events.UnityEvent OnFilledInBlack;
     #endregion
     #region Serialized/NonSerialized
     private float surfaceArea = 0f;
+    private bool isFilling;
     [SerializeField, HideInInspector]
     private MeshFilter meshFilter;
     #endregion
@@ -203,9 +205,9 @@ public class PaintableObject : MonoBehaviour
                 if (shouldBlur)
                 {
                     blurTex = new RenderTexture(storedTex);
-                    // This copy is only a blit target; with blurring off, the same stored texture
-                    // is shown directly.
-                    blurTex.memorylessMode = RenderTextureMemoryless.Color;
+                    // This copy is shown as the main texture, so it keeps its contents after each
+                    // blit; with blurring off, the same stored texture is shown directly.
+                    blurTex.memorylessMode = RenderTextureMemoryless.None;
                 }
                 else
                 {
@@ -391,7 +393,7 @@ public class PaintableObject : MonoBehaviour
             {
                 // Once one channel has passed the threshold, the vector is pulled toward unit
                 // length in proportion to its magnitude.
-                surfaceAreaCoveredByColors = Vector3.Lerp(surfaceAreaCoveredByColors, surfaceAreaCoveredByColors.normalized, surfaceAreaCoveredByColors.magnitude);
+                surfaceAreaCoveredByColors = Vector4.Lerp(surfaceAreaCoveredByColors, surfaceAreaCoveredByColors.normalized, surfaceAreaCoveredByColors.magnitude);
             }
 
             // When several channels pass the threshold, red wins, then green, then blue, then
@@ -432,7 +434,7 @@ public class PaintableObject : MonoBehaviour
                 fillColor = BrushColors.Black;
                 if (isFilledIn)
                 {
-                    OnFilledInBlue.Invoke();
+                    OnFilledInBlack.Invoke();
                     FillObject(fillColor);
                 }
             }
@@ -448,6 +450,9 @@ public class PaintableObject : MonoBehaviour
 
     public void FillObject(BrushColors _brushColor)
     {
+        if (isFilling)
+            return;
+        isFilling = true;
         // Filling paints the whole texture with one solid colour and resets the coverage to zero.
         storedTex.initializationColor = ShaderDrawMethod.colorMap[_brushColor];
         storedTex.initializationSource = CustomRenderTextureInitializationSource.TextureAndColor;
@@ -458,17 +463,21 @@ public class PaintableObject : MonoBehaviour
 
         surfaceAreaCoveredByColors = Vector4.zero;
 
-        // Neighbours are filled recursively with no check for ones already visited, so a cycle in
-        // FillNeighbors would recurse without end.
+        // Neighbours are filled recursively; one that is being filled already is skipped, so a
+        // cycle in FillNeighbors ends.
         for (int i = 0; i < FillNeighbors.Count; i++)
         {
             FillNeighbors[i].FillObject(_brushColor);
             FillNeighbors[i].fillColor = _brushColor;
         }
+        isFilling = false;
     }
 
     public void FillObject(Texture texture)
     {
+        if (isFilling)
+            return;
+        isFilling = true;
         storedTex.initializationColor = Color.white;
         storedTex.initializationSource = CustomRenderTextureInitializationSource.TextureAndColor;
         storedTex.initializationTexture = texture;
@@ -482,6 +491,7 @@ public class PaintableObject : MonoBehaviour
         {
             FillNeighbors[i].FillObject(texture);
         }
+        isFilling = false;
     }
 
     /// <summary>

@@ -95,27 +95,27 @@ public class Player : MonoBehaviour {
 
     /// <summary>
     /// The colour accessors read 0 when the colour is missing or at 0.1 or below. Writes are
-    /// ignored in that case and are otherwise clamped to that colour's min/max range.
+    /// ignored when the colour is missing and are otherwise clamped to that colour's min/max range.
     /// </summary>
     float red {
         get { return HasRedPaint ? paintInventory[BrushColors.Red] : 0; }
-        set { if(HasRedPaint) paintInventory[BrushColors.Red] = Mathf.Clamp(value, redMinMax.x, redMinMax.y); }
+        set { if (paintInventory.ContainsKey(BrushColors.Red)) paintInventory[BrushColors.Red] = Mathf.Clamp(value, redMinMax.x, redMinMax.y); }
     }
     float green {
         get { return HasGreenPaint ? paintInventory[BrushColors.Green] : 0; }
-        set { if (HasGreenPaint) paintInventory[BrushColors.Green] = Mathf.Clamp(value, greenMinMax.x, greenMinMax.y); }
+        set { if (paintInventory.ContainsKey(BrushColors.Green)) paintInventory[BrushColors.Green] = Mathf.Clamp(value, greenMinMax.x, greenMinMax.y); }
     }
     float blue {
         get { return HasBluePaint ? paintInventory[BrushColors.Blue] : 0; }
-        set { if (HasBluePaint) paintInventory[BrushColors.Blue] = Mathf.Clamp(value, blueMinMax.x, blueMinMax.y); }
+        set { if (paintInventory.ContainsKey(BrushColors.Blue)) paintInventory[BrushColors.Blue] = Mathf.Clamp(value, blueMinMax.x, blueMinMax.y); }
     }
     float white {
         get { return HasWhitePaint ? paintInventory[BrushColors.White_Clear] : 0; }
-        set { if (HasWhitePaint) paintInventory[BrushColors.White_Clear] = Mathf.Clamp(value, whiteMinMax.x, whiteMinMax.y); }
+        set { if (paintInventory.ContainsKey(BrushColors.White_Clear)) paintInventory[BrushColors.White_Clear] = Mathf.Clamp(value, whiteMinMax.x, whiteMinMax.y); }
     }
     float black {
         get { return HasBlackPaint ? paintInventory[BrushColors.Black] : 0; }
-        set { if (HasBlackPaint) paintInventory[BrushColors.Black] = Mathf.Clamp(value, blackMinMax.x, blackMinMax.y); }
+        set { if (paintInventory.ContainsKey(BrushColors.Black)) paintInventory[BrushColors.Black] = Mathf.Clamp(value, blackMinMax.x, blackMinMax.y); }
     }
 
     /// <summary>
@@ -302,7 +302,7 @@ public class Player : MonoBehaviour {
             #endregion
 
             #region COLOR_SWAP
-            if (Input.GetKeyDown(KeyCode.Space)) {
+            if (Input.GetKeyDown(colorChangeKey)) {
                 if (uiMan.canSwitchPaint) {
                     uiMan.amount = 0;
                     uiMan.NextColor(uiMan.colorInt);
@@ -416,10 +416,9 @@ public class Player : MonoBehaviour {
     public void PickUpPaintResource(PaintSource paintSource) {
         BrushColors brushColor = paintSource.paintColor;
         float amountTransfered = 0;
-        // Sources without a limit still pass through Min with PaintReserve, so a source whose
-        // reserve is at or below zero transfers nothing.
+        // Sources without a limit give the full rate whatever their reserve.
         if(paintSource.PaintReserve > 0 || !paintSource.limitedPaint)
-            amountTransfered = Mathf.Min(10 * Time.deltaTime, paintSource.PaintReserve);
+            amountTransfered = paintSource.limitedPaint ? Mathf.Min(10 * Time.deltaTime, paintSource.PaintReserve) : 10 * Time.deltaTime;
         if (brushColor == BrushColors.Red) {
             clrMngr.reserves[0].UpdatePaintReserve();
             float lastRed = red;

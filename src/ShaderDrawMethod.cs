@@ -17,6 +17,7 @@ public class ShaderDrawMethod
     Vector4 lastHit;
     Vector3 lastNormal;
     Collider lastCollider;
+    Mesh bakedMesh;
 
 
     public bool isDebuging;
@@ -262,6 +263,8 @@ public class ShaderDrawMethod
         if (lastCollider != hit.collider && lastHit.w != 0 && Vector3.Dot(lastNormal, hit.normal) > 0.1f)
         {
             Vector3 newHitPoint = GetIntersectionPoint();
+            // The seam draw's FinalizeSample overwrites hitPoint, so the real hit is kept here.
+            Vector3 realHitPoint = hitPoint;
 
             // Moves the hit to the estimated seam point so the extra draw lands on the edge
             // between the two surfaces.
@@ -269,7 +272,7 @@ public class ShaderDrawMethod
 
             DrawMethod(false);
 
-            hit.point = hitPoint;
+            hit.point = realHitPoint;
         }
     }
 
@@ -371,12 +374,12 @@ public class ShaderDrawMethod
                     Mat.SetTexture("_MaskTexture", _Object.textureMask);
                     Mat.SetColor("_MaskingColor", colorMap[_Object.texMaskColor]);
                     Mat.EnableKeyword("_MASKING_ON");
-                    Graphics.DrawMesh(mesh, _PaintableObject.transform.localToWorldMatrix, Mat, 1, Cam);
+                    Graphics.DrawMesh(mesh, _Object.transform.localToWorldMatrix, Mat, 1, Cam);
                 }
                 else
                 {
                     Mat.DisableKeyword("_MASKING_ON");
-                    Graphics.DrawMesh(mesh, _PaintableObject.transform.localToWorldMatrix, Mat, 1, Cam);
+                    Graphics.DrawMesh(mesh, _Object.transform.localToWorldMatrix, Mat, 1, Cam);
                 }
             }
 
@@ -421,8 +424,10 @@ public class ShaderDrawMethod
         }
         else if (skinnedMesh != null)
         {
-            // Bakes the current skinned pose into a new mesh on each call.
-            mesh = new Mesh();
+            // Bakes the current skinned pose into one mesh that every call reuses.
+            if (bakedMesh == null)
+                bakedMesh = new Mesh();
+            mesh = bakedMesh;
             skinnedMesh.BakeMesh(mesh);
         }
 

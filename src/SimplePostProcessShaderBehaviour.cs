@@ -13,6 +13,12 @@ public class SimplePostProcessShaderBehaviour : MonoBehaviour
         mat = new Material(shaderToUse);
     }
 
+    private void OnDisable()
+    {
+        Destroy(mat);
+        Destroy(rendTexture);
+    }
+
     private void OnRenderImage(RenderTexture source, RenderTexture destination)
     {
 
@@ -20,8 +26,10 @@ public class SimplePostProcessShaderBehaviour : MonoBehaviour
         // 15/1920 ≈ 0.0078.
         mat.SetVector("_BlurSize", new Vector2(source.texelSize.x * (1.5f * blurSize), source.texelSize.y * (1.5f * blurSize)));
 
-        if (rendTexture == null)
+        // Made again at the source's size when the screen size changes.
+        if (rendTexture == null || rendTexture.width != source.width || rendTexture.height != source.height)
         {
+            Destroy(rendTexture);
             rendTexture = new RenderTexture(source);
         }
 

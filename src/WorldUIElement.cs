@@ -24,7 +24,7 @@ public class WorldUIElement : MonoBehaviour {
         }
 
         // The side effect runs on every set, even when the value is unchanged, so setting true
-        // twice starts a second animation coroutine.
+        // twice restarts the animation coroutine.
         set {
             if (value)
             {
@@ -42,6 +42,10 @@ public class WorldUIElement : MonoBehaviour {
     {
         if (isAnimated)
         {
+            if (animCorout != null)
+            {
+                StopCoroutine(animCorout);
+            }
             animCorout = AnimateUIElement();
             StartCoroutine(animCorout);
 

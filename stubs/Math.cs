@@ -58,6 +58,7 @@ namespace UnityEngine
         public static Vector4 one => new Vector4(1, 1, 1, 1);
         public float magnitude => Mathf.Sqrt(x * x + y * y + z * z + w * w);
         public Vector4 normalized { get { float m = magnitude; return m > 1e-5f ? this * (1 / m) : zero; } }
+        public static Vector4 Lerp(Vector4 a, Vector4 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
         public static Vector4 operator +(Vector4 a, Vector4 b) => new Vector4(a.x + b.x, a.y + b.y, a.z + b.z, a.w + b.w);
         public static Vector4 operator -(Vector4 a, Vector4 b) => new Vector4(a.x - b.x, a.y - b.y, a.z - b.z, a.w - b.w);
         public static Vector4 operator *(Vector4 a, float d) => new Vector4(a.x * d, a.y * d, a.z * d, a.w * d);
