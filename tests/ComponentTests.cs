@@ -57,6 +57,7 @@ public class ComponentTests
     {
         InteractiveObject gate = Make<InteractiveObject>(), door = Make<InteractiveObject>();
         gate.connectedObjects = new[] { door.transform };
+        door.connectedObjects = new[] { gate.transform };
 
         gate.Fill(60, BrushColors.Red);
         Assert.False(gate.activated);
@@ -64,6 +65,9 @@ public class ComponentTests
         Assert.Equal(100, gate.redValue);
         Assert.True(gate.activated);
         Assert.True(door.activated);
+        // A part of another colour leaves it activated while red stays full.
+        gate.Fill(30, BrushColors.Green);
+        Assert.True(gate.activated);
 
         gate.Fill(-1, BrushColors.Red);
         Assert.False(gate.activated);
@@ -113,6 +117,13 @@ public class ComponentTests
         level.Play("x60");
         Assert.True(!images[0].enabled && !images[1].enabled);
         Assert.Null(sign.playerCam);
+
+        // Shown twice and then hidden, the flipbook stays hidden.
+        sign.element.activeForPlayer = true;
+        sign.element.activeForPlayer = true;
+        sign.element.activeForPlayer = false;
+        level.Play("x60");
+        Assert.True(!images[0].enabled && !images[1].enabled);
     }
 
     /// <summary>A sign with a dialogue, in front of the player.</summary>
@@ -141,6 +152,13 @@ public class ComponentTests
         Assert.Equal("hi there", dialogue.textField.text);
 
         level.Play("at 0 0 0");
+        Assert.Equal("", dialogue.textField.text);
+
+        // Shown twice and then hidden, it types nothing more.
+        dialogue.activeForPlayer = true;
+        dialogue.activeForPlayer = true;
+        dialogue.activeForPlayer = false;
+        level.Play("x60");
         Assert.Equal("", dialogue.textField.text);
     }
 

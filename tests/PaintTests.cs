@@ -162,6 +162,7 @@ public class PaintTests
     {
         PaintableObject panel = Paintable(), neighbour = Paintable(), startsFilled = Paintable();
         panel.FillNeighbors.Add(neighbour);
+        neighbour.FillNeighbors.Add(panel);
         startsFilled.shouldStartFilled = true;
         startsFilled.initialFillColor = BrushColors.Blue;
         Host.Step();
@@ -196,6 +197,26 @@ public class PaintTests
         Assert.Equal(Vector4.zero, panel.surfaceAreaCoveredByColors);
         panel.WriteToSurface(0.2f, panel.transform.position, painter, BrushColors.Blue);
         Assert.Equal(0.2f * 0.2f * Mathf.PI, panel.surfaceAreaCoveredByColors.z, 4);
+    }
+
+    [Fact]
+    public void BlackCoverageIsKeptAndFillsAsBlack()
+    {
+        PaintableObject panel = Paintable();
+        bool blue = false, black = false;
+        panel.OnFilledInBlue.AddListener(() => blue = true);
+        panel.OnFilledInBlack.AddListener(() => black = true);
+        Host.Step();
+
+        // Pulled toward unit length once a channel passes the threshold, black included.
+        panel.surfaceAreaCoveredByColors = new Vector4(0.85f, 0.6f, 0, 0.5f);
+        panel.WriteToSurface(0.2f, panel.transform.position, new ShaderDrawMethod(ComponentTests.Make<Camera>()), BrushColors.Green);
+        Assert.InRange(panel.surfaceAreaCoveredByColors.w, 0.4f, 0.42f);
+
+        panel.surfaceAreaCoveredByColors = new Vector4(0, 0, 0, 0.9f);
+        panel.WriteToSurface(0.2f, panel.transform.position, new ShaderDrawMethod(ComponentTests.Make<Camera>()), BrushColors.Black);
+        Assert.True(black && !blue);
+        Assert.Equal(BrushColors.Black, panel.fillColor);
     }
 
     [Fact]

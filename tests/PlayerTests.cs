@@ -61,6 +61,17 @@ public class PlayerTests
     }
 
     [Fact]
+    public void AStrokeOntoANearerPanelDrawsWhereItHits()
+    {
+        PaintableObject panel = Level.Paintable("Panel", new Vector3(2, 1.6f, 5.5f), new Vector3(2, 1, 1));
+        TakeBrush();
+        level.Play("");
+        level.Play("Mouse0 look 9 0");
+        level.Play("Mouse0 look 15 0");
+        Assert.True(panel.surfaceAreaCoveredByColors.x > 0);
+    }
+
+    [Fact]
     public void PaintingNeedsTheBrush()
     {
         SweepWall(6);
@@ -197,6 +208,10 @@ public class PlayerTests
         Vector4 covered = level.wall.surfaceAreaCoveredByColors;
         SweepWall(6);
         Assert.Equal(covered, level.wall.surfaceAreaCoveredByColors);
+
+        // A drained colour fills again at a source.
+        level.Play("Mouse1 x30 " + level.Look(level.redSource));
+        Assert.InRange(level.colorManager.equiptReserve.paintAmount, 4, 5);
     }
 
     [Fact]
