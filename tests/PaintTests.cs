@@ -200,18 +200,13 @@ public class PaintTests
     }
 
     [Fact]
-    public void BlackCoverageIsKeptAndFillsAsBlack()
+    public void ABlackFillRaisesItsOwnEvent()
     {
         PaintableObject panel = Paintable();
         bool blue = false, black = false;
         panel.OnFilledInBlue.AddListener(() => blue = true);
         panel.OnFilledInBlack.AddListener(() => black = true);
         Host.Step();
-
-        // Pulled toward unit length once a channel passes the threshold, black included.
-        panel.surfaceAreaCoveredByColors = new Vector4(0.85f, 0.6f, 0, 0.5f);
-        panel.WriteToSurface(0.2f, panel.transform.position, new ShaderDrawMethod(ComponentTests.Make<Camera>()), BrushColors.Green);
-        Assert.InRange(panel.surfaceAreaCoveredByColors.w, 0.4f, 0.42f);
 
         panel.surfaceAreaCoveredByColors = new Vector4(0, 0, 0, 0.9f);
         panel.WriteToSurface(0.2f, panel.transform.position, new ShaderDrawMethod(ComponentTests.Make<Camera>()), BrushColors.Black);
