@@ -171,8 +171,9 @@ public class InteractiveObject : MonoBehaviour
             {
                 // Every connected object needs an InteractiveObject component. One that is already
                 // activated is skipped, so links that form a cycle end.
-                if (!transform.GetComponent<InteractiveObject>().activated)
-                    transform.GetComponent<InteractiveObject>().Activate();
+                InteractiveObject linked = transform.GetComponent<InteractiveObject>();
+                if (!linked.activated)
+                    linked.Activate();
             }
         }
     }
@@ -186,8 +187,9 @@ public class InteractiveObject : MonoBehaviour
             foreach (Transform transform in connectedObjects)
             {
                 // Deactivation cascades through the links that are still activated.
-                if (transform.GetComponent<InteractiveObject>().activated)
-                    transform.GetComponent<InteractiveObject>().Deactivate();
+                InteractiveObject linked = transform.GetComponent<InteractiveObject>();
+                if (linked.activated)
+                    linked.Deactivate();
             }
         }
     }
