@@ -130,7 +130,7 @@ public class PaintableObject : MonoBehaviour
         }
     }
 
-    public MeshFilter MESHFilter
+    public MeshFilter MeshFilter
     {
         get
         {
@@ -180,7 +180,7 @@ public class PaintableObject : MonoBehaviour
         }
     }
 
-    private string myPath
+    private string savePath
     {
         get
         {
@@ -274,9 +274,9 @@ public class PaintableObject : MonoBehaviour
 
         saveTexture = new Texture2D(storedTex.width, storedTex.height);
 
-        if (File.Exists(myPath))
+        if (File.Exists(savePath))
         {
-            if (!saveTexture.LoadImage(File.ReadAllBytes(myPath)))
+            if (!saveTexture.LoadImage(File.ReadAllBytes(savePath)))
             {
                 saveTexture = null;
             }
@@ -543,7 +543,7 @@ public class PaintableObject : MonoBehaviour
                 Destroy(saveTexture);
             else
                 DestroyImmediate(saveTexture);
-            File.WriteAllBytes(myPath, bytes);
+            File.WriteAllBytes(savePath, bytes);
         }
     }
 
@@ -552,7 +552,7 @@ public class PaintableObject : MonoBehaviour
     {
         if (IsSkinnedMesh)
             return ((SkinnedMeshRenderer)meshRend).sharedMesh;
-        else if (MESHFilter != null)
+        else if (MeshFilter != null)
             return meshFilter.sharedMesh;
 
         return null;
@@ -580,9 +580,9 @@ public class PaintableObject : MonoBehaviour
         {
             // Edges are moved into world space, so scale counts; the w value of 0 from the Vector4
             // cast leaves translation out.
-            var corner = (Vector3)(transform.localToWorldMatrix * (Vector4)(vertices[triangles[i + 1]] - vertices[triangles[i]]));
-            var a = (Vector3)(transform.localToWorldMatrix * (Vector4)(vertices[triangles[i + 2]] - vertices[triangles[i]]));
-            area += Vector3.Cross(corner, a).magnitude;
+            var edgeA = (Vector3)(transform.localToWorldMatrix * (Vector4)(vertices[triangles[i + 1]] - vertices[triangles[i]]));
+            var edgeB = (Vector3)(transform.localToWorldMatrix * (Vector4)(vertices[triangles[i + 2]] - vertices[triangles[i]]));
+            area += Vector3.Cross(edgeA, edgeB).magnitude;
         }
         // The length of the cross product is twice the triangle's area; for example, edges (1,0,0)
         // and (0,1,0) give 1, which is halved to 0.5.
@@ -672,10 +672,10 @@ public class PaintableObject : MonoBehaviour
 
         KeyValuePair<PaintBehaviour, MethodInfo>[] paintBehaviours = new KeyValuePair<PaintBehaviour, MethodInfo>[0];
 
-        public void Invoke(params object[] _paramaters)
+        public void Invoke(params object[] _parameters)
         {
             for (int i = 0; i < paintBehaviours.Length; i++)
-                paintBehaviours[i].Value.Invoke(paintBehaviours[i].Key, _paramaters);
+                paintBehaviours[i].Value.Invoke(paintBehaviours[i].Key, _parameters);
         }
 
         private void UpdateMethods()
