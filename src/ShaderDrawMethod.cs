@@ -262,13 +262,12 @@ public class ShaderDrawMethod
         // less than about 84° apart (dot above 0.1).
         if (lastCollider != hit.collider && lastHit.w != 0 && Vector3.Dot(lastNormal, hit.normal) > 0.1f)
         {
-            Vector3 newHitPoint = GetIntersectionPoint();
             // The seam draw's FinalizeSample overwrites hitPoint, so the real hit is kept here.
             Vector3 realHitPoint = hitPoint;
 
             // Moves the hit to the estimated seam point so the extra draw lands on the edge
             // between the two surfaces.
-            hit.point = newHitPoint;
+            hit.point = GetIntersectionPoint();
 
             DrawMethod(false);
 
@@ -326,31 +325,31 @@ public class ShaderDrawMethod
 
         Mat.SetVector("_DrawPos", new Vector4(hit.point.x, hit.point.y, hit.point.z, 1));
 
-        foreach (Collider _PaintableObject in hits)
+        foreach (Collider _collider in hits)
         {
-            PaintableObject _Object = _PaintableObject.GetComponent<PaintableObject>();
+            PaintableObject _paintableObject = _collider.GetComponent<PaintableObject>();
 
             // Covers colliders whose PaintableObject sits on the rigidbody instead.
-            if (_Object == null && _PaintableObject.attachedRigidbody != null)
+            if (_paintableObject == null && _collider.attachedRigidbody != null)
             {
-                _Object = _PaintableObject.attachedRigidbody.GetComponent<PaintableObject>();
+                _paintableObject = _collider.attachedRigidbody.GetComponent<PaintableObject>();
             }
 
-            if (_Object == null)
+            if (_paintableObject == null)
             {
                 continue;
             }
 
             // Runs before the channel check below, so it still happens when the texture draw is
             // skipped.
-            _Object.WriteToSurface(BrushSize, hit.point, this, brushColor);
+            _paintableObject.WriteToSurface(BrushSize, hit.point, this, brushColor);
 
-            if ((_Object.red && (int)brushColor == 0) || (_Object.green && brushColor == BrushColors.Green) || (_Object.blue && brushColor == BrushColors.Blue) || (_Object.white && brushColor == BrushColors.Black))
+            if ((_paintableObject.red && brushColor == BrushColors.Red) || (_paintableObject.green && brushColor == BrushColors.Green) || (_paintableObject.blue && brushColor == BrushColors.Blue) || (_paintableObject.white && brushColor == BrushColors.Black))
                 continue;
 
 
-            RenderTexture _storedTex = _Object.storedTex;
-            Mesh mesh = GetMesh(_Object.gameObject);
+            RenderTexture _storedTex = _paintableObject.storedTex;
+            Mesh mesh = GetMesh(_paintableObject.gameObject);
 
             // This is a return, not a continue: a mesh-less object ends the whole call, skipping
             // later colliders and the stroke update below.
@@ -369,17 +368,17 @@ public class ShaderDrawMethod
                 Mat.SetTexture("_MainTex", _storedTex);
                 SetColor(brushColor);
 
-                if (_Object.textureMask != null)
+                if (_paintableObject.textureMask != null)
                 {
-                    Mat.SetTexture("_MaskTexture", _Object.textureMask);
-                    Mat.SetColor("_MaskingColor", colorMap[_Object.texMaskColor]);
+                    Mat.SetTexture("_MaskTexture", _paintableObject.textureMask);
+                    Mat.SetColor("_MaskingColor", colorMap[_paintableObject.texMaskColor]);
                     Mat.EnableKeyword("_MASKING_ON");
-                    Graphics.DrawMesh(mesh, _Object.transform.localToWorldMatrix, Mat, 1, Cam);
+                    Graphics.DrawMesh(mesh, _paintableObject.transform.localToWorldMatrix, Mat, 1, Cam);
                 }
                 else
                 {
                     Mat.DisableKeyword("_MASKING_ON");
-                    Graphics.DrawMesh(mesh, _Object.transform.localToWorldMatrix, Mat, 1, Cam);
+                    Graphics.DrawMesh(mesh, _paintableObject.transform.localToWorldMatrix, Mat, 1, Cam);
                 }
             }
 
