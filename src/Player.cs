@@ -315,22 +315,22 @@ public class Player : MonoBehaviour {
                     painterScript.SetColor(BrushColor);
                 }
 
-                // Only enum values 0–2 have reserves here. Other colours leave the equipped
+                // Only red, green and blue have reserves here. Other colours leave the equipped
                 // reserve unchanged.
-                switch ((int)BrushColor) {
-                    case 0:
-                    clrMngr.currentPaintColor =  ColorPallet.GetColor((int)BrushColor);
+                switch (BrushColor) {
+                    case BrushColors.Red:
+                    clrMngr.currentPaintColor =  ColorPallet.GetColor(BrushColor);
                     clrMngr.equiptReserve = clrMngr.reserves[(int)BrushColor];
                     clrMngr.equiptReserve.UpdatePaintReserve();
                     ReticleManager.SetColor(clrMngr.currentPaintColor);
                         break;
-                    case 1:
-                    clrMngr.currentPaintColor = ColorPallet.GetColor((int)BrushColor);
+                    case BrushColors.Green:
+                    clrMngr.currentPaintColor = ColorPallet.GetColor(BrushColor);
                     clrMngr.equiptReserve = clrMngr.reserves[(int)BrushColor];
                     ReticleManager.SetColor(clrMngr.currentPaintColor);
                         break;
-                    case 2:
-                    clrMngr.currentPaintColor = ColorPallet.GetColor((int)BrushColor);
+                    case BrushColors.Blue:
+                    clrMngr.currentPaintColor = ColorPallet.GetColor(BrushColor);
                     clrMngr.equiptReserve = clrMngr.reserves[(int)BrushColor];
                     ReticleManager.SetColor(clrMngr.currentPaintColor);
                         break;
@@ -395,14 +395,14 @@ public class Player : MonoBehaviour {
         if (color == BrushColors.Green) {
             painterScript.brushColor = BrushColors.Green;
             clrMngr.equiptReserve = clrMngr.reserves[(int)painterScript.brushColor];
-            ReticleManager.SetColor(ColorPallet.GetColor((int)painterScript.brushColor));
+            ReticleManager.SetColor(ColorPallet.GetColor(painterScript.brushColor));
             uiMan.PickUpGreen();
             AddMoreToReserve(BrushColors.Green);
         }
         else if (color == BrushColors.Blue) {
             painterScript.brushColor = BrushColors.Blue;
             clrMngr.equiptReserve = clrMngr.reserves[(int)painterScript.brushColor];
-            ReticleManager.SetColor(ColorPallet.GetColor((int)painterScript.brushColor));
+            ReticleManager.SetColor(ColorPallet.GetColor(painterScript.brushColor));
             uiMan.PickUpBlue();
             AddMoreToReserve(BrushColors.Blue);
         }
@@ -415,28 +415,28 @@ public class Player : MonoBehaviour {
     /// </summary>
     public void PickUpPaintResource(PaintSource paintSource) {
         BrushColors brushColor = paintSource.paintColor;
-        float amountTransfered = 0;
+        float amountTransferred = 0;
         // Sources without a limit give the full rate whatever their reserve.
         if(paintSource.PaintReserve > 0 || !paintSource.limitedPaint)
-            amountTransfered = paintSource.limitedPaint ? Mathf.Min(10 * Time.deltaTime, paintSource.PaintReserve) : 10 * Time.deltaTime;
+            amountTransferred = paintSource.limitedPaint ? Mathf.Min(10 * Time.deltaTime, paintSource.PaintReserve) : 10 * Time.deltaTime;
         if (brushColor == BrushColors.Red) {
             clrMngr.reserves[0].UpdatePaintReserve();
             float lastRed = red;
-            red += amountTransfered;
+            red += amountTransferred;
             lastRed = lastRed - red;
             paintSource.PaintReserve += lastRed;
         }
         else if (brushColor == BrushColors.Green) {
             clrMngr.reserves[1].UpdatePaintReserve();
             float lastGreen = green;
-            green += amountTransfered;
+            green += amountTransferred;
             lastGreen = lastGreen - green;
             paintSource.PaintReserve += lastGreen;
         }
         else if (brushColor == BrushColors.Blue) {
             clrMngr.reserves[2].UpdatePaintReserve();
             float lastBlue = blue;
-            blue += amountTransfered;
+            blue += amountTransferred;
             lastBlue = lastBlue - blue;
             paintSource.PaintReserve += lastBlue;
         }
