@@ -34,8 +34,8 @@ public class PaintReserveUI : MonoBehaviour
         Vector3 storedPosition = GetComponent<RectTransform>().localPosition;
         // Shifts up by a fixed 128 units each call, whatever the size, so repeated size changes
         // keep stacking the offset.
-        Vector3 newlines = storedPosition + new Vector3(0, 128, 0);
-        GetComponent<RectTransform>().localPosition = newlines;
+        Vector3 newPosition = storedPosition + new Vector3(0, 128, 0);
+        GetComponent<RectTransform>().localPosition = newPosition;
         
     }
 
