@@ -97,12 +97,10 @@ public class ColorPallet
     /// </summary>
     public static void UpdateColorPallet(Color red, Color green, Color blue, Color black, Color white)
     {
-        Color[] temp = new Color[5]
+        ColorOptions = new Color[]
         {
             red, green, blue, black, white
         };
-
-        ColorOptions = temp;
     }
     #endregion
 }

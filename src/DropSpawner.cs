@@ -30,8 +30,6 @@ public class DropSpawner : MonoBehaviour
     float RandomOffset()
     {
         // Random.Range with floats includes both ends, so the offset lies in [-0.1, 0.1].
-        float offset = Random.Range(-0.1f, 0.1f);
-
-        return offset;
+        return Random.Range(-0.1f, 0.1f);
     }
 }

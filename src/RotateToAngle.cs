@@ -33,12 +33,11 @@ public class RotateToAngle : MonoBehaviour {
     IEnumerator RotTo() {
         float timeElapsed = 0;
         originalRotation = transform.eulerAngles;
-        Vector3 finalPos = targetAngle;
         float turningRate = Mathf.Abs(Mathf.DeltaAngle(targetAngle.z,originalRotation.z) / timeToMove);
         while(timeElapsed < timeToMove) {
             timeElapsed += Time.deltaTime;
             rotPercent = timeElapsed / timeToMove;
-            transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.Euler(finalPos), turningRate * Time.deltaTime);
+            transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.Euler(targetAngle), turningRate * Time.deltaTime);
             yield return null;
         }
     }
@@ -50,7 +49,6 @@ public class RotateToAngle : MonoBehaviour {
     IEnumerator RotBack() {
         Debug.Log(transform.name + "moving");
         float timeElapsed = 0;
-        Vector3 finalPos = targetAngle;
         float turningRate = Mathf.Abs(Mathf.DeltaAngle(targetAngle.z, originalRotation.z) / timeToMove);
         while (timeElapsed < timeToMove) {
             timeElapsed += Time.deltaTime;
